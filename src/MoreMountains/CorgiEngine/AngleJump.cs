@@ -1,9 +1,7 @@
 using UnityEngine;
-using UnityEngine.Tilemaps;
 using Facebook.Unity;
 using System;
 #pragma warning disable 618, 649
-using UnityEngine.Networking;
 #pragma warning restore 618, 649
 namespace MoreMountains.CorgiEngine
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Facebook.Unity;
 #pragma warning disable 618, 649
-using UnityEngine.Networking;
 #pragma warning restore 618, 649
 namespace MoreMountains.CorgiEngine
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
-using UnityEngine.Tilemaps;
 using Facebook.Unity;
 #pragma warning disable 618, 649
-using UnityEngine.Networking;
 #pragma warning restore 618, 649
 using MoreMountains.Tools;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Facebook.Unity;
 #pragma warning disable 618, 649
-using UnityEngine.Networking;
 #pragma warning restore 618, 649
 namespace MoreMountains.CorgiEngine
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using MoreMountains.Tools;
-using MoreMountains.InventoryEngine;
 using MoreMountains.MMInterface;
 
 namespace MoreMountains.CorgiEngine
