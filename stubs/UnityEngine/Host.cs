@@ -23,11 +23,7 @@ namespace UnityEngine
         /// <summary>Empties the scene and every static state of the engine stand-in.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects)
-            {
-                go.m_destroyed = true;
-                foreach (Component c in go.components) c.m_destroyed = true;
-            }
+            foreach (GameObject go in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
             objects.Clear();
             coroutines.Clear();
             destroys.Clear();
