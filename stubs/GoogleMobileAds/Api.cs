@@ -1,7 +1,8 @@
 // Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api), an outside ad service: no ad is
 // fetched or shown. A load answers "loaded" for any unit id and "failed" for an empty one; showing
-// a loaded rewarded ad raises "rewarded", then "closed".
+// a loaded rewarded ad raises "rewarded", then "closed". What it is asked is recorded in Asked.
 using System;
+using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
@@ -40,6 +41,7 @@ namespace GoogleMobileAds.Api
     /// <summary>Shared by the loads of one kind, as the SDK's rewarded ad is.</summary>
     public abstract class StandInAd
     {
+        public static readonly List<string> Asked = new List<string>();
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdClosed;
@@ -47,6 +49,7 @@ namespace GoogleMobileAds.Api
 
         protected void Load(string adUnitId)
         {
+            Asked.Add("load " + GetType().Name + " " + adUnitId);
             loaded = !string.IsNullOrEmpty(adUnitId);
             if (loaded) OnAdLoaded?.Invoke(this, EventArgs.Empty);
             else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No ad unit id" });
@@ -64,6 +67,7 @@ namespace GoogleMobileAds.Api
         public void Show()
         {
             if (!loaded) return;
+            Asked.Add("show RewardBasedVideoAd");
             loaded = false;
             OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
             Closed();
@@ -73,14 +77,13 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd : StandInAd
     {
         readonly string adUnitId;
-        public bool shown;
         public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
         public void LoadAd(AdRequest request) { Load(adUnitId); }
         public void Show()
         {
             if (!loaded) return;
+            Asked.Add("show InterstitialAd " + adUnitId);
             loaded = false;
-            shown = true;
             Closed();
         }
         public void Destroy() { loaded = false; }
@@ -89,11 +92,10 @@ namespace GoogleMobileAds.Api
     public class BannerView : StandInAd
     {
         readonly string adUnitId;
-        public bool visible;
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { this.adUnitId = adUnitId; }
         public void LoadAd(AdRequest request) { Load(adUnitId); }
-        public void Show() { visible = loaded; }
-        public void Hide() { visible = false; }
-        public void Destroy() { visible = false; loaded = false; }
+        public void Show() { if (loaded) Asked.Add("show BannerView " + adUnitId); }
+        public void Hide() { Asked.Add("hide BannerView " + adUnitId); }
+        public void Destroy() { loaded = false; }
     }
 }
