@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using MoreMountains.CorgiEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -51,5 +52,65 @@ public abstract class EngineTest : IDisposable
     protected static void Exit(Component receiver, Collider2D other)
     {
         receiver.gameObject.SendMessage("OnTriggerExit2D", other);
+    }
+}
+
+/// <summary>
+/// Helpers for scenes with the player.
+/// </summary>
+public abstract class PlayerTest : EngineTest
+{
+    /// <summary>
+    /// A scripted sound, played only when asked.
+    /// </summary>
+    protected static SoundClip Sfx(GameObject go)
+    {
+        SoundClip sound = go.AddComponent<SoundClip>();
+        sound.ScriptOn = true;
+        sound.UnDist = true;
+        sound._AudioClip = Scenes.Clip(go.name + "Sound");
+        return sound;
+    }
+
+    /// <summary>
+    /// "Pomme", with the input manager, without gravity, so it stays where it is put.
+    /// </summary>
+    protected static Character Hero(float x = 0, float y = 0)
+    {
+        if (UnityEngine.Object.FindObjectOfType<InputManager>() == null)
+        {
+            new GameObject("InputManager").AddComponent<InputManager>();
+        }
+        Character hero = Scenes.Player();
+        hero.GetComponent<CorgiController>().GravityActive(false);
+        hero.transform.position = new Vector3(x, y, 0);
+        return hero;
+    }
+
+    protected static Collider2D Col(Component c)
+    {
+        return c.GetComponent<Collider2D>();
+    }
+
+    protected static Vector2 Speed(Component c)
+    {
+        return c.GetComponent<CorgiController>().Speed;
+    }
+
+    protected static Sprite[] Sprites(int count)
+    {
+        Sprite[] sprites = new Sprite[count];
+        for (int i = 0; i < count; i++)
+        {
+            sprites[i] = new Sprite { name = "sprite" + i };
+        }
+        return sprites;
+    }
+
+    protected static GameObject Child(GameObject parent, string name, params Type[] components)
+    {
+        GameObject child = new GameObject(name, components);
+        child.transform.SetParent(parent.transform, false);
+        return child;
     }
 }
