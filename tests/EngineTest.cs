@@ -34,6 +34,16 @@ public abstract class EngineTest : IDisposable
     }
 
     /// <summary>
+    /// Added to an inactive object, so its fields can be set before Awake, as a scene sets them.
+    /// </summary>
+    protected static T Inactive<T>(string name) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.SetActive(false);
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>
     /// An object with a collider and a tag, to be sent in trigger messages.
     /// </summary>
     protected static Collider2D Body(string name, string tag = "Untagged", float x = 0, float y = 0)

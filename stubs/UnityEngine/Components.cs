@@ -78,7 +78,8 @@ namespace UnityEngine
 
         public void Play(string stateName) { currentState = stateName; elapsed = 0; }
         public void Play(int stateNameHash) { Play(stateNameHash.ToString()); }
-        public void SetTrigger(string name) { triggers.Add(name); }
+        /// <summary>A trigger starts its state from the beginning.</summary>
+        public void SetTrigger(string name) { triggers.Add(name); Play(name); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo { normalizedTime = stateLength > 0 ? elapsed / stateLength : 1f };
