@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using MoreMountains.CorgiEngine;
+using MoreMountains.Tools;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -95,6 +96,52 @@ public abstract class PlayerTest : EngineTest
         hero.GetComponent<CorgiController>().GravityActive(false);
         hero.transform.position = new Vector3(x, y, 0);
         return hero;
+    }
+
+    /// <summary>
+    /// A platform that rises 2 units once allowed to move.
+    /// </summary>
+    protected static MovingPlatform Door(string name = "Door")
+    {
+        MovingPlatform door = new GameObject(name).AddComponent<MovingPlatform>();
+        door.ScriptActivated = true;
+        door.PathElements.Add(new PathMovementElement { PathElementPosition = new Vector3(0, 0, 0) });
+        door.PathElements.Add(new PathMovementElement { PathElementPosition = new Vector3(0, 2, 0) });
+        return door;
+    }
+
+    protected static bool Opened(MovingPlatform door)
+    {
+        return door.transform.position.y > 0.1f;
+    }
+
+    protected static CTriggerButton Switch(GameObject target, string name)
+    {
+        CTriggerButton button = new GameObject(name, typeof(BoxCollider2D)).AddComponent<CTriggerButton>();
+        button.TargetObj = target;
+        button.ButtonDownYPos = 0.2f;
+        return button;
+    }
+
+    /// <summary>
+    /// A camera cue to a target at (50, 20), with the "Main Camera" it moves.
+    /// </summary>
+    protected static CameraOtherPosMoved Cue(string name = "Cue", float wait = 5)
+    {
+        if (GameObject.Find("Main Camera") == null)
+        {
+            new GameObject("Main Camera", typeof(Camera)).AddComponent<CameraController>();
+        }
+        CameraOtherPosMoved cue = new GameObject(name, typeof(BoxCollider2D)).AddComponent<CameraOtherPosMoved>();
+        cue.Target = new GameObject(name + "Target");
+        cue.Target.transform.position = new Vector3(50, 20, 0);
+        cue.WaitTime = wait;
+        return cue;
+    }
+
+    protected static bool CameraAway()
+    {
+        return GameObject.Find("Main Camera").GetComponent<CameraController>().CameraMoveOtherPos;
     }
 
     protected static Collider2D Col(Component c)

@@ -225,17 +225,6 @@ public class EnvironmentTests : PlayerTest
         Assert.Equal(volcano.WaterExitForce, Speed(hero).y, 3);
     }
 
-    static CameraOtherPosMoved CameraCue(string name, float wait)
-    {
-        if (GameObject.Find("Main Camera") == null)
-            Add<CameraController>("Main Camera", typeof(Camera));
-        CameraOtherPosMoved cue = Add<CameraOtherPosMoved>(name, typeof(BoxCollider2D));
-        cue.Target = Make(name + "Target");
-        cue.Target.transform.position = new Vector3(50, 20, 0);
-        cue.WaitTime = wait;
-        return cue;
-    }
-
     [Fact]
     public void Job29_PuzzleBubbleBlowsBubblesThatCarryThePlayerAndPop()
     {
@@ -246,7 +235,7 @@ public class EnvironmentTests : PlayerTest
         prefab.AddComponent<Bubble>()._Sprite = Sprites(6);
         PuzzleBubble machine = Add<PuzzleBubble>("BubbleMachine");
         machine.Bubble = prefab;
-        machine._CameraOtherPosMoved = CameraCue("BubbleCue", 1);
+        machine._CameraOtherPosMoved = Cue("BubbleCue", 1);
         Add<CGame>("Cgame");
         Host.Frame();
         machine.WaterIn = machine.BubbleIn = true;
@@ -334,28 +323,12 @@ public class EnvironmentTests : PlayerTest
         Assert.Equal(1f, light.transform.localScale.x, 1);
     }
 
-    static CTriggerButton Switch(GameObject target, string name = "Switch")
-    {
-        CTriggerButton button = Add<CTriggerButton>(name, typeof(BoxCollider2D));
-        button.TargetObj = target;
-        button.ButtonDownYPos = 0.2f;
-        return button;
-    }
-
-    static MovingPlatform Door()
-    {
-        MovingPlatform door = Add<MovingPlatform>("Door");
-        door.PathElements.Add(new PathMovementElement { PathElementPosition = new Vector3(0, 0, 0) });
-        door.PathElements.Add(new PathMovementElement { PathElementPosition = new Vector3(0, 2, 0) });
-        return door;
-    }
-
     [Fact]
     public void Job33_FloorSwitchSinksAndDrivesItsPlatformWhilePressed()
     {
         Character hero = Hero();
         MovingPlatform door = Door();
-        CTriggerButton button = Switch(door.gameObject);
+        CTriggerButton button = Switch(door.gameObject, "Switch");
         Host.Frame();
         Assert.True(button.GetComponent<BoxCollider2D>().isTrigger);
         Assert.True(door.ScriptActivated);
@@ -448,7 +421,7 @@ public class EnvironmentTests : PlayerTest
     public void Job34_CameraCueShowsItsTargetForAWhileOrUntilThePlayerLeaves()
     {
         Character hero = Hero();
-        CameraOtherPosMoved cue = CameraCue("Cue", 1);
+        CameraOtherPosMoved cue = Cue("Cue", 1);
         cue.OneTime = true;
         CameraController camera = GameObject.Find("Main Camera").GetComponent<CameraController>();
         Host.Frame();
@@ -462,7 +435,7 @@ public class EnvironmentTests : PlayerTest
         Host.Frame();
         Assert.False(camera.CameraMoveOtherPos);
 
-        CameraOtherPosMoved held = CameraCue("Held", 0.5f);
+        CameraOtherPosMoved held = Cue("Held", 0.5f);
         held.ControllToActived = true;
         held.OneTime = true;
         Host.Frame();
@@ -778,7 +751,7 @@ public class EnvironmentTests : PlayerTest
         maker.Coin = Host.Prefab("Coin");
         maker.CoinPos = Make("CoinPos").transform;
         maker.CoinPos.position = new Vector3(3, 4, 0);
-        CTriggerButton button = Switch(maker.gameObject);
+        CTriggerButton button = Switch(maker.gameObject, "Switch");
         Host.Frame();
         Enter(button, Col(hero));
         Assert.Equal(new Vector3(3, 4, 0), GameObject.Find("Coin(Clone)").transform.position);

@@ -20,40 +20,6 @@ public class PuzzleTests : PlayerTest
         Add<CameraController>("Main Camera", typeof(Camera));
     }
 
-    static MovingPlatform Door(string name = "Door")
-    {
-        MovingPlatform door = Add<MovingPlatform>(name);
-        door.ScriptActivated = true;
-        door.PathElements.Add(new PathMovementElement { PathElementPosition = new Vector3(0, 0, 0) });
-        door.PathElements.Add(new PathMovementElement { PathElementPosition = new Vector3(0, 2, 0) });
-        return door;
-    }
-
-    static bool Opened(MovingPlatform door)
-    {
-        return door.transform.position.y > 0.1f;
-    }
-
-    static CameraOtherPosMoved Cue(string name = "Cue")
-    {
-        CameraOtherPosMoved cue = Add<CameraOtherPosMoved>(name, typeof(BoxCollider2D));
-        cue.Target = Make(name + "Target");
-        cue.WaitTime = 5;
-        return cue;
-    }
-
-    static bool CameraAway()
-    {
-        return GameObject.Find("Main Camera").GetComponent<CameraController>().CameraMoveOtherPos;
-    }
-
-    static CTriggerButton Switch(GameObject target, string name)
-    {
-        CTriggerButton button = Add<CTriggerButton>(name, typeof(BoxCollider2D));
-        button.TargetObj = target;
-        return button;
-    }
-
     static void Press(CTriggerButton button, Character hero)
     {
         Enter(button, Col(hero));

@@ -10,6 +10,8 @@ namespace MoreMountains.CorgiEngine
 		/// when off, the zone can be activated MaxNumberOfActivations times only
 		public bool UnlimitedActivations = true;
 		public int MaxNumberOfActivations = 1;
+		/// the sound played when the zone is activated
+		public AudioClip ActivationSfx;
 
 		protected int _numberOfActivationsLeft;
 
@@ -26,8 +28,15 @@ namespace MoreMountains.CorgiEngine
 			return UnlimitedActivations || _numberOfActivationsLeft > 0;
 		}
 
+		/// <summary>
+		/// Plays the activation sound; zones add what the activation does.
+		/// </summary>
 		public virtual void TriggerButtonAction()
 		{
+			if (ActivationSfx != null)
+			{
+				SoundManager.Instance.PlaySound(ActivationSfx, transform.position);
+			}
 		}
 
 		/// <summary>

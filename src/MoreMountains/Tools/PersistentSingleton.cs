@@ -5,27 +5,9 @@ namespace MoreMountains.Tools
 	/// <summary>
 	/// Singleton kept across scene loads: the first one stays, any later copy destroys itself.
 	/// </summary>
-	public class PersistentSingleton<T> : MonoBehaviour where T : Component
+	public class PersistentSingleton<T> : Singleton<T> where T : Component
 	{
-		protected static T _instance;
-
-		public static T Instance
-		{
-			get
-			{
-				if (_instance == null)
-				{
-					_instance = FindObjectOfType<T>();
-					if (_instance == null)
-					{
-						_instance = new GameObject(typeof(T).Name).AddComponent<T>();
-					}
-				}
-				return _instance;
-			}
-		}
-
-		protected virtual void Awake()
+		protected override void Awake()
 		{
 			if (_instance == null)
 			{
