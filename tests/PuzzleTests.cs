@@ -886,7 +886,7 @@ public class PuzzleTests : PlayerTest
         Seesaw plank = Add<Seesaw>("Plank");
         plank._PuzzleSeesaw = puzzle;
         Host.Frame();
-        Assert.Single(GameObject.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.name == "Rock(Clone)"));
+        Assert.Single(GameObject.FindObjectsOfType(typeof(Transform)).Cast<Transform>(), t => t.name == "Rock(Clone)");
         Host.Run(10f);
         Assert.Equal(2, GameObject.FindObjectsOfType(typeof(Transform)).Count(t => t.name == "Rock(Clone)"));
         plank.SendMessage("OnCollisionEnter2D", new Collision2D(Body("Crate", "BOX")));

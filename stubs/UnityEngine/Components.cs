@@ -19,15 +19,13 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material material;
-        public int sortingOrder;
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public Vector2 size = Vector2.one;
-        public bool flipX, flipY;
+        public Vector2 size = new Vector2(1, 1);
         public Bounds bounds
         {
             get { return new Bounds(transform.position, Vector3.Scale(sprite == null ? (Vector3)size : sprite.bounds.size, transform.lossyScale)); }
@@ -53,8 +51,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public Rect rect = new Rect(0, 0, 1, 1);
-        public float orthographicSize = 5f;
-        public static Camera main { get { return (Camera)Object.FindObjectOfType(typeof(Camera)); } }
     }
 
     public class CanvasGroup : Component
@@ -71,7 +67,6 @@ namespace UnityEngine
     public class Animator : Behaviour, IFrameTicked
     {
         public float stateLength = 1f;
-        public float speed = 1f;
         public string currentState = "";
         public readonly List<string> triggers = new List<string>();
         float elapsed;
@@ -84,7 +79,7 @@ namespace UnityEngine
         {
             return new AnimatorStateInfo { normalizedTime = stateLength > 0 ? elapsed / stateLength : 1f };
         }
-        void IFrameTicked.Tick(float dt) { if (enabled) elapsed += dt * speed; }
+        void IFrameTicked.Tick(float dt) { if (enabled) elapsed += dt; }
     }
 
     public class AudioClip : Object
@@ -101,11 +96,9 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
         public bool playOnAwake = true;
         public float spatialBlend;
         public AudioRolloffMode rolloffMode;
-        public float minDistance = 1f, maxDistance = 500f;
         public float time;
         public readonly List<AudioClip> oneShots = new List<AudioClip>();
         bool playing;
@@ -113,18 +106,16 @@ namespace UnityEngine
         public bool isPlaying { get { return playing && clip != null && (loop || time < clip.length); } }
         public void Play() { playing = true; time = 0; }
         public void Stop() { playing = false; time = 0; }
-        public void Pause() { playing = false; }
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { oneShots.Add(clip); }
         void IFrameTicked.Tick(float dt) { if (playing) time += dt; }
     }
 
-    /// <summary>isPlaying holds for its duration after Play, or until Stop when looping.</summary>
+    /// <summary>isPlaying holds for its duration after Play.</summary>
     public class ParticleSystem : Component, IFrameTicked
     {
         public Vector3 startRotation3D;
         internal float startSize = 1f;
         internal float duration = 1f;
-        internal bool looping;
         float elapsed;
         bool playing;
 
@@ -134,11 +125,10 @@ namespace UnityEngine
             internal MainModule(ParticleSystem system) { this.system = system; }
             public float startSize { get { return system.startSize; } set { system.startSize = value; } }
             public float duration { get { return system.duration; } set { system.duration = value; } }
-            public bool loop { get { return system.looping; } set { system.looping = value; } }
         }
         public MainModule main { get { return new MainModule(this); } }
 
-        public bool isPlaying { get { return playing && (looping || elapsed < duration); } }
+        public bool isPlaying { get { return playing && elapsed < duration; } }
         public void Play() { playing = true; elapsed = 0; }
         public void Stop() { playing = false; }
         void IFrameTicked.Tick(float dt) { if (playing) elapsed += dt; }

@@ -191,25 +191,20 @@ namespace UnityEngine
         internal static bool inFixedStep;
         public static float time { get; private set; }
         public static float timeScale = 1f;
-        public static int frameCount { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         /// <summary>Inside FixedUpdate this is fixedDeltaTime.</summary>
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : m_delta; } }
         public static float fixedDeltaTime { get { return m_delta; } }
 
         internal static void BeginFrame(float dt)
         {
-            unscaledDeltaTime = dt;
             m_delta = dt * timeScale;
             time += m_delta;
-            frameCount++;
         }
         internal static void Reset()
         {
             time = 0;
             m_delta = 0;
             timeScale = 1f;
-            frameCount = 0;
         }
     }
 
@@ -231,7 +226,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         float resumeAt;
@@ -241,7 +235,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            root = routine;
             stack.Push(routine);
         }
 

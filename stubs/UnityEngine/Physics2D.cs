@@ -7,14 +7,12 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-    public enum ForceMode2D { Force, Impulse }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
         public Vector2 offset;
-        public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
-        protected virtual Vector2 LocalSize { get { return Vector2.one; } }
+        protected virtual Vector2 LocalSize { get { return new Vector2(1, 1); } }
         protected virtual Vector2 LocalCenter { get { return offset; } }
         public Bounds bounds
         {
@@ -49,7 +47,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         protected override Vector2 LocalSize { get { return size; } }
     }
 
@@ -92,26 +90,23 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity;
         public float gravityScale = 1f;
-        public float mass = 1f;
         public RigidbodyType2D bodyType;
         public bool isKinematic
         {
             get { return bodyType == RigidbodyType2D.Kinematic; }
             set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         }
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        /// <summary>A force on a body of mass 1, over one fixed step.</summary>
+        public void AddForce(Vector2 force)
         {
-            if (bodyType != RigidbodyType2D.Dynamic) return;
-            velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
+            if (bodyType == RigidbodyType2D.Dynamic) velocity += force * Time.fixedDeltaTime;
         }
         internal void Step(float dt)
         {
             if (bodyType == RigidbodyType2D.Static) return;
             if (bodyType == RigidbodyType2D.Dynamic) velocity += Physics2D.gravity * gravityScale * dt;
             transform.position += (Vector3)(velocity * dt);
-            transform.Rotate(0, 0, angularVelocity * dt, Space.World);
         }
     }
 

@@ -19,36 +19,33 @@ namespace UnityEngine
         public static TextWriter Out = TextWriter.Null;
         public static void Log(object message) { Out.WriteLine(message); }
         public static void LogWarning(object message) { Out.WriteLine("Warning: " + message); }
-        public static void LogError(object message) { Out.WriteLine("Error: " + message); }
         public static void LogFormat(string format, params object[] args) { Out.WriteLine(format, args); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f) { }
     }
 
-    public enum KeyCode { None, Escape, Space, Return, LeftArrow, RightArrow, UpArrow, DownArrow }
+    public enum KeyCode { None, Escape }
 
     /// <summary>Keys and axes the host sets; a pressed key is "down" for the next frame only.</summary>
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly HashSet<string> buttons = new HashSet<string>();
 
-        public static void PressKey(KeyCode key) { held.Add(key); down.Add(key); }
-        public static void ReleaseKey(KeyCode key) { held.Remove(key); }
+        public static void PressKey(KeyCode key) { down.Add(key); }
         public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
         public static void SetButton(string buttonName, bool held) { if (held) buttons.Add(buttonName); else buttons.Remove(buttonName); }
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
         public static bool GetButton(string buttonName) { return buttons.Contains(buttonName); }
 
         internal static void EndFrame() { down.Clear(); }
-        internal static void Reset() { held.Clear(); down.Clear(); axes.Clear(); buttons.Clear(); }
+        internal static void Reset() { down.Clear(); axes.Clear(); buttons.Clear(); }
     }
 
-    public enum RuntimePlatform { WindowsEditor, OSXEditor, LinuxEditor, WindowsPlayer, LinuxPlayer, IPhonePlayer, Android }
+    public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, Android }
 
     public static class Application
     {
@@ -71,10 +68,6 @@ namespace UnityEngine
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
         public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static void SetString(string key, string value) { values[key] = value; }
-        public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static void SetInt(string key, int value) { values[key] = value; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }

@@ -37,7 +37,7 @@ namespace MoreMountains.Tools
 			}
 		}
 
-		public static MMAchievement AchievementManagerContains(string searchedID)
+		private static MMAchievement AchievementManagerContains(string searchedID)
 		{
 			return _achievements.Find(achievement => achievement.AchievementID == searchedID);
 		}
