@@ -13,21 +13,11 @@ namespace MoreMountains.CorgiEngine
 		public bool OnWater;
 
 		/// <summary>
-		/// The character dies: condition Dead, and its controller stops.
+		/// The character dies: condition Dead, and its controller stops where it is.
 		/// </summary>
 		public virtual void Kill()
 		{
-			Character character = GetComponent<Character>();
-			if (character != null)
-			{
-				character.ConditionState.ChangeState(CharacterStates.CharacterConditions.Dead);
-			}
-			CorgiController controller = GetComponent<CorgiController>();
-			if (controller != null)
-			{
-				controller.SetForce(Vector2.zero);
-				controller.GravityActive(false);
-			}
+			SetAlive(false);
 		}
 
 		/// <summary>
@@ -35,15 +25,21 @@ namespace MoreMountains.CorgiEngine
 		/// </summary>
 		public virtual void Revive()
 		{
+			SetAlive(true);
+		}
+
+		protected virtual void SetAlive(bool alive)
+		{
 			Character character = GetComponent<Character>();
 			if (character != null)
 			{
-				character.ConditionState.ChangeState(CharacterStates.CharacterConditions.Normal);
+				character.ConditionState.ChangeState(alive ? CharacterStates.CharacterConditions.Normal : CharacterStates.CharacterConditions.Dead);
 			}
 			CorgiController controller = GetComponent<CorgiController>();
 			if (controller != null)
 			{
-				controller.GravityActive(true);
+				controller.SetForce(Vector2.zero);
+				controller.GravityActive(alive);
 			}
 		}
 	}

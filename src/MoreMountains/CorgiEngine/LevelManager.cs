@@ -15,15 +15,16 @@ namespace MoreMountains.CorgiEngine
 
 		protected CheckPoint _currentCheckPoint;
 		protected Vector3 _startPosition;
-		protected Character _player;
 
+		/// <summary>
+		/// Keeps where the player starts, its respawn point until it reaches a checkpoint.
+		/// </summary>
 		protected virtual void Start()
 		{
 			foreach (Character character in FindObjectsOfType<Character>())
 			{
 				if (character.CharacterType == Character.CharacterTypes.Player)
 				{
-					_player = character;
 					_startPosition = character.transform.position;
 				}
 			}
@@ -65,7 +66,7 @@ namespace MoreMountains.CorgiEngine
 		protected virtual IEnumerator Respawn(Character player)
 		{
 			yield return new WaitForSeconds(RespawnDelay);
-			player.transform.position = _currentCheckPoint != null ? _currentCheckPoint.transform.position : (player == _player ? _startPosition : player.transform.position);
+			player.transform.position = _currentCheckPoint != null ? _currentCheckPoint.transform.position : _startPosition;
 			Health health = player.GetComponent<Health>();
 			if (health != null)
 			{
