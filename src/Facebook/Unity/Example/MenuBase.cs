@@ -10,8 +10,6 @@ namespace Facebook.Unity.Example
     {
         protected string Status { get; set; } = "Ready";
 
-        protected string LastResponse { get; set; } = string.Empty;
-
         protected abstract void GetGui();
 
         protected void OnGUI()
@@ -32,29 +30,21 @@ namespace Facebook.Unity.Example
         {
             if (result == null)
             {
-                this.LastResponse = "Null Response\n";
-                LogView.AddLog(this.LastResponse);
+                LogView.AddLog("Null Response\n");
                 return;
             }
 
             if (!string.IsNullOrEmpty(result.Error))
             {
                 this.Status = "Error - Check log for details";
-                this.LastResponse = "Error Response:\n" + result.Error;
             }
             else if (result.Cancelled)
             {
                 this.Status = "Cancelled - Check log for details";
-                this.LastResponse = "Cancelled Response:\n" + result.RawResult;
             }
             else if (!string.IsNullOrEmpty(result.RawResult))
             {
                 this.Status = "Success - Check log for details";
-                this.LastResponse = "Success Response:\n" + result.RawResult;
-            }
-            else
-            {
-                this.LastResponse = "Empty Response\n";
             }
 
             LogView.AddLog(result.ToString());
