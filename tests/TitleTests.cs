@@ -251,6 +251,8 @@ public class TitleTests : EngineTest
         listener.MMEventStartListening<MMFadeInEvent>();
         Host.Frame();
 
+        select.ButtonPressed(Make("Right"));
+        Host.Frame();
         select.ButtonPressed(Make("Left"));
         Host.Run(0.2f);
         Assert.Equal(1, select.CenterStage);
@@ -261,7 +263,7 @@ public class TitleTests : EngineTest
         Assert.Equal(0f, select.StagePanel[0].GetComponent<RectTransform>().anchoredPosition.x, 3);
         select.ButtonPressed(Make("Other"));
         listener.MMEventStopListening<MMFadeInEvent>();
-        Assert.Equal(new[] { 1f, 1f, 1f }, listener.Fades);
+        Assert.Equal(new[] { 1f, 1f, 1f, 1f }, listener.Fades);
     }
 
     [Fact]

@@ -87,6 +87,10 @@ namespace MoreMountains.CorgiEngine
                         CenterStage++;
                     }
                 }
+                else
+                {
+                    LeftOn = false;
+                }
             }
 
             if (RightOn == true)
@@ -110,6 +114,10 @@ namespace MoreMountains.CorgiEngine
                         RightOn = false;
                         CenterStage--;
                     }
+                }
+                else
+                {
+                    RightOn = false;
                 }
             }
         }
