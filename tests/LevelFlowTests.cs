@@ -263,9 +263,12 @@ public class LevelFlowTests : EngineTest
         Assert.Contains("show InterstitialAd ca-app-pub-3940256099942544/1033173712", StandInAd.Asked);
         StandInAd.Asked.Clear();
         ads.ShowInterstitial();
+        ads.ShowInterstitial();
         Assert.DoesNotContain(StandInAd.Asked, a => a.StartsWith("show"));
         Host.Run(0.1f);
         Assert.Equal(1, StandInAd.Asked.Count(a => a.StartsWith("load InterstitialAd")));
+        ads.ShowInterstitial();
+        Assert.Contains("show InterstitialAd ca-app-pub-3940256099942544/1033173712", StandInAd.Asked);
 
         ads.ShowBanner();
         ads.HideBanner();

@@ -12,6 +12,7 @@ namespace garlavio.ad
         public TUnit AdUnit { get; private set; }
         public bool IsLoaded { get; private set; }
         public bool IsLoading { get; private set; }
+        bool isShowing;
 
         /// raised when a shown ad is closed
         public event Action Closed;
@@ -25,11 +26,11 @@ namespace garlavio.ad
         }
 
         /// <summary>
-        /// Asks for an ad, unless one is loaded or on its way.
+        /// Asks for an ad, unless one is loaded, on its way or still shown.
         /// </summary>
         public void Request()
         {
-            if (IsLoaded || IsLoading)
+            if (IsLoaded || IsLoading || isShowing)
                 return;
             IsLoading = true;
             OnSendRequest();
@@ -43,6 +44,7 @@ namespace garlavio.ad
             if (!IsLoaded)
                 return false;
             IsLoaded = false;
+            isShowing = true;
             OnShow();
             return true;
         }
@@ -70,6 +72,7 @@ namespace garlavio.ad
 
         protected void DidClosed()
         {
+            isShowing = false;
             OnDisposeAd();
             if (Closed != null)
                 Closed();
