@@ -30,6 +30,7 @@ public class EnvironmentTests : PlayerTest
         Assert.Same(board._Sprite[1], board.GetComponent<SpriteRenderer>().sprite);
         Host.Run(0.2f);
         Assert.Same(board._Sprite[2], board.GetComponent<SpriteRenderer>().sprite);
+        Assert.True(hero.transform.position.x < -2 && hero.transform.position.y > 2);
         Host.Run(1.5f);
         Assert.Same(board._Sprite[0], board.GetComponent<SpriteRenderer>().sprite);
         board.Initialization();
@@ -632,6 +633,12 @@ public class EnvironmentTests : PlayerTest
         Assert.Equal(top, water.transform.localScale.y);
         puzzle.Initialization();
         Assert.Equal(0f, water.transform.localScale.y);
+        Enter(puzzle, Col(hero));
+        Host.Run(2f);
+        Enter(puzzle._CheckPoint, Col(hero));
+        LevelManager.Instance.KillPlayer(hero);
+        Host.Run(1.1f);
+        Assert.True(water.transform.localScale.y > 3);
 
         ScailUpDown shrink = Add<ScailUpDown>("Shrink");
         shrink.Speed = 1;

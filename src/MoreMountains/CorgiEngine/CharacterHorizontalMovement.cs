@@ -4,7 +4,8 @@ namespace MoreMountains.CorgiEngine
 {
 	/// <summary>
 	/// Walks the character from the horizontal input. Once Finishlevel is called, the input no
-	/// longer drives it and only SetHorizontalMove does.
+	/// longer drives it and only SetHorizontalMove does. A springboard's launch keeps its sideways
+	/// speed until the input steers.
 	/// </summary>
 	public class CharacterHorizontalMovement : CharacterAbility
 	{
@@ -15,6 +16,13 @@ namespace MoreMountains.CorgiEngine
 
 		protected float _horizontalMovement;
 		protected bool _finishLevel;
+		protected CharacterAngleJump _angleJump;
+
+		protected override void Start()
+		{
+			base.Start();
+			_angleJump = GetComponent<CharacterAngleJump>();
+		}
 
 		public virtual void SetHorizontalMove(float value)
 		{
@@ -40,6 +48,12 @@ namespace MoreMountains.CorgiEngine
 			if (_horizontalMovement != 0 && _character.FlipOnDirectionChange)
 			{
 				_character.Face(_horizontalMovement > 0 ? Character.FacingDirections.Right : Character.FacingDirections.Left);
+			}
+			if (_angleJump != null && _angleJump.JumpOn)
+			{
+				if (_horizontalMovement == 0)
+					return;
+				_angleJump.JumpOn = false;
 			}
 			_controller.SetHorizontalForce(_horizontalMovement * WalkSpeed * MovementSpeed);
 			UpdateAnimator();

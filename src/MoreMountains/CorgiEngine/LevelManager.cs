@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using MoreMountains.Tools;
@@ -61,7 +62,8 @@ namespace MoreMountains.CorgiEngine
 
 		/// <summary>
 		/// Puts the player back at the checkpoint, resets every level object through its public
-		/// Initialization(), and counts the death on the level's finish.
+		/// Initialization() (a PuzzleWaterUp's water only through that PuzzleWaterUp), and counts the
+		/// death on the level's finish.
 		/// </summary>
 		protected virtual IEnumerator Respawn(Character player)
 		{
@@ -76,10 +78,15 @@ namespace MoreMountains.CorgiEngine
 			{
 				player.ConditionState.ChangeState(CharacterStates.CharacterConditions.Normal);
 			}
+			List<MonoBehaviour> heldByWater = new List<MonoBehaviour>();
+			foreach (PuzzleWaterUp water in FindObjectsOfType<PuzzleWaterUp>())
+			{
+				heldByWater.Add(water._ScailUpDown);
+			}
 			foreach (MonoBehaviour behaviour in FindObjectsOfType<MonoBehaviour>())
 			{
 				MethodInfo initialization = behaviour.GetType().GetMethod("Initialization", BindingFlags.Public | BindingFlags.Instance, null, System.Type.EmptyTypes, null);
-				if (initialization != null)
+				if (initialization != null && !heldByWater.Contains(behaviour))
 				{
 					initialization.Invoke(behaviour, null);
 				}
