@@ -573,6 +573,10 @@ public class PuzzleTests : PlayerTest
         Assert.True(puzzle._NormalZone.gameObject.activeSelf);
         wheels[1].Initialization();
         Assert.Equal(0, wheels[1].CheckVectorX);
+        wheels[1].AddCheckVectorX();
+        Host.Run(0.3f);
+        wheels[1].AddCheckVectorX();
+        Assert.Single(Object.FindObjectOfType<AudioSource>().oneShots);
     }
 
     [Fact]

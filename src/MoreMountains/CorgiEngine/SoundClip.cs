@@ -186,6 +186,7 @@ namespace MoreMountains.CorgiEngine
             {
                 return;
             }
+            SstSounsStop();
         }
 
 
