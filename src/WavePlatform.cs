@@ -38,9 +38,10 @@ public class WavePlatform : MonoBehaviour
         }
 
         // SinY is added to the point's current position each frame, not to a stored base. The
-        // point's travel is the running sum of these steps.
+        // point's travel is the running sum of these steps, scaled by frame time: 0.1 a frame at
+        // 60 frames per second.
         MovingPointPos += 2 * Time.deltaTime;
-        float SinY = Mathf.Sin(MovingPointPos) * 0.1f;
+        float SinY = Mathf.Sin(MovingPointPos) * 6f * Time.deltaTime;
 
         Vector2 Up;
 

@@ -76,6 +76,7 @@ public class EnvironmentTests : PlayerTest
         AutoRotate switched = Add<AutoRotate>("Switched");
         switched.ScriptActived = true;
         switched.RotationSpeed = new Vector3(0, 0, 90);
+        switched.ChildPlatforms = new[] { Make("Arm") };
         Host.Run(1f);
         Assert.Equal(100f, free.transform.eulerAngles.z, 0);
         Assert.Equal(270f, free.ChildPlatforms[0].transform.eulerAngles.z, 0);
@@ -84,6 +85,7 @@ public class EnvironmentTests : PlayerTest
         switched.RotateChange(true);
         Host.Run(1f);
         Assert.Equal(270f, switched.transform.eulerAngles.z, 0);
+        Assert.Equal(90f, switched.ChildPlatforms[0].transform.eulerAngles.z, 0);
         free.Initialization();
         Assert.Equal(10f, free.transform.eulerAngles.z, 2);
 
@@ -293,6 +295,12 @@ public class EnvironmentTests : PlayerTest
         mirror.MirrorMove = true;
         mirror.dir = Pushable.direction.right;
         mirror.target = Make("Wall");
+        GameObject shelf = Make("Shelf");
+        shelf.transform.position = new Vector3(0, 2, 0);
+        Pushable lift = Child(shelf, "Lift").AddComponent<Pushable>();
+        lift.PullPlatform = true;
+        lift.DownPossible = true;
+        lift.target = Make("Hatch");
         Host.Run(0.2f);
         box.transform.position = new Vector3(0.5f, 0, 0);
         mirror.transform.position = new Vector3(0.5f, 0, 0);
@@ -301,6 +309,7 @@ public class EnvironmentTests : PlayerTest
         Host.Frame();
         Assert.Equal(0.3f, box.target.transform.position.y, 3);
         Assert.Equal(-0.5f, mirror.target.transform.position.x, 3);
+        Assert.Equal(Vector3.zero, lift.target.transform.position);
         box.Initialization();
         Assert.Equal(Vector3.zero, box.target.transform.position);
         Assert.Equal(Vector3.zero, box.transform.position);
@@ -485,6 +494,7 @@ public class EnvironmentTests : PlayerTest
         RotationOnwayPlatform flap = Add<RotationOnwayPlatform>("Flap", typeof(BoxCollider2D));
         flap.Target = Make("Under", typeof(SpriteRenderer));
         flap.Target.transform.localScale = new Vector3(1, 2, 1);
+        flap.Target.transform.position = new Vector3(0, -1, 0);
         flap.BiganPos = Make("From").transform;
         flap.ArrivePos = Make("To").transform;
         flap.ArrivePos.position = new Vector3(0, 1, 0);
@@ -505,6 +515,7 @@ public class EnvironmentTests : PlayerTest
         Host.Run(2.2f);
         Assert.True(flap.GetComponent<BoxCollider2D>().enabled);
         Assert.Equal(1f, flap.transform.localScale.y);
+        Assert.Equal(0f, flap.transform.localPosition.y);
         Assert.Equal(0f, flap.Target.transform.localScale.y);
     }
 
@@ -587,6 +598,11 @@ public class EnvironmentTests : PlayerTest
         wave.ScriptOn(false);
         Host.Run(0.5f);
         Assert.Equal(y, terrain.PathData.Get(1).y);
+        Ferr2DT_PathTerrain slow = Add<Ferr2DT_PathTerrain>("SlowWave");
+        slow.PathData.Add(new Vector2(1, 0));
+        slow.gameObject.AddComponent<WavePlatform>();
+        Host.Run(0.5f, 1f / 30f);
+        Assert.InRange(slow.PathData.Get(0).y, y - 0.1f, y + 0.1f);
     }
 
     [Fact]

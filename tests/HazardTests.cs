@@ -143,6 +143,19 @@ public class HazardTests : PlayerTest
         Host.Run(3f);
         Assert.Null(GameObject.Find("Train1(Clone)"));
         Assert.Null(GameObject.Find("Train0(Clone)"));
+
+        GameObject slow = Host.Prefab("Slow");
+        Path(slow, 1, Enumerable.Range(0, 8).Select(i => new Vector3(i, 0, 0)).ToArray());
+        KillerTrain roof = Add<KillerTrain>("Roof");
+        roof.Train = new[] { slow };
+        roof.TrantCount = 1;
+        roof.Roof = true;
+        roof.RoofTime = 0.5f;
+        Enter(roof, Col(hero));
+        Host.Run(2.05f);
+        GameObject early = GameObject.Find("Slow(Clone)");
+        Host.Run(7f);
+        Assert.True(early == null);
     }
 
     static Killer_Fish Fish()
@@ -423,9 +436,9 @@ public class HazardTests : PlayerTest
         tetris.Door = Path(Make("Door"), 5, Vector3.zero, new Vector3(0, 2, 0));
         tetris.Door.ScriptActivated = true;
         tetris.InstanceDelayTime = 1;
-        tetris.InstancePosition = "2,4,6";
-        tetris.InstanceObject = "1,0,1";
-        tetris.InstanceRotation = "90,0,180";
+        tetris.InstancePosition = "2,4,6" + string.Concat(Enumerable.Repeat(",2", 14));
+        tetris.InstanceObject = "1,0,1" + string.Concat(Enumerable.Repeat(",0", 14));
+        tetris.InstanceRotation = "90,0,180" + string.Concat(Enumerable.Repeat(",0", 14));
         tetris._CheckPoint = Add<CheckPoint>("CheckPoint");
         Host.Frame();
         Enter(tetris, Col(hero));
@@ -448,6 +461,15 @@ public class HazardTests : PlayerTest
         Host.Frame();
         Assert.Empty(GameObject.FindGameObjectsWithTag("TetrisBlock"));
         Assert.Equal(0f, tetris.Water.transform.localScale.y);
+
+        tetris.WaterScailYMax = 0.3f;
+        Enter(tetris, Col(hero));
+        Host.Run(3f);
+        tetris.Initialization();
+        tetris.WaterScailYMax = 3;
+        Enter(tetris, Col(hero));
+        Host.Run(21f);
+        Assert.True(tetris.Water.transform.localScale.y >= 3);
     }
 
     [Fact]

@@ -51,6 +51,9 @@ public class PuzzleTests : PlayerTest
         balance.SendMessage("OnTriggerStay2D", Col(hero));
         Host.Run(5f);
         Assert.Equal(332.01f, balance.transform.eulerAngles.z, 1);
+        hero.transform.position = new Vector3(-30, 0, 0);
+        Host.Run(1f);
+        Assert.Equal(27.99f, balance.transform.eulerAngles.z, 1);
     }
 
     [Fact]
@@ -207,6 +210,12 @@ public class PuzzleTests : PlayerTest
         Exit(button, Col(hero));
         Host.Run(1f);
         Assert.Equal(60f, clock.ClockHand.transform.eulerAngles.z, 0);
+        Enter(button, Col(hero));
+        Enter(button, Body("Crate", "BOX"));
+        Exit(button, Col(hero));
+        Exit(button, Body("Crate", "BOX"));
+        Host.Run(1f);
+        Assert.Equal(60f, clock.ClockHand.transform.eulerAngles.z, 0);
     }
 
     [Fact]
@@ -236,6 +245,8 @@ public class PuzzleTests : PlayerTest
         Host.Run(1f);
         Assert.True(Opened(board.SecretRoad));
         Assert.False(Opened(board.ClearDoor));
+        foreach (char c in "012")
+            Press(keys[c], hero);
         board.AddAnswer("Reset");
         foreach (char c in "27403156")
             Press(keys[c], hero);
@@ -318,6 +329,21 @@ public class PuzzleTests : PlayerTest
         GameObject.Find("GoalCollider").name = "HiddenCollider";
         Host.Run(1f);
         Assert.True(Opened(laser._MovingPlatform));
+        GameObject second = GameObject.Find("HiddenCollider");
+        second.name = "Mirror";
+        second.transform.eulerAngles = new Vector3(0, 0, 45);
+        GameObject reflector = Make("Reflector2", typeof(BoxCollider2D));
+        reflector.transform.position = new Vector3(4.5f, 4, 0);
+        reflector.layer = 28;
+        GameObject ceiling = Make("Ceiling", typeof(BoxCollider2D));
+        ceiling.transform.position = new Vector3(4.5f, 7, 0);
+        ceiling.layer = 8;
+        Host.Frame();
+        LineRenderer line = laser.transform.Find("Line").GetComponent<LineRenderer>();
+        Assert.Equal(4, line.positionCount);
+        second.name = "Wall";
+        Host.Frame();
+        Assert.Equal(3, line.positionCount);
     }
 
     [Fact]
@@ -330,6 +356,9 @@ public class PuzzleTests : PlayerTest
         curling._CurlingPuck.DoorMovingPlatform = Door("PuckDoor");
         curling._CurlingPuck.StarMovingPlatform = Door("Star");
         CTriggerButton button = Switch(curling.gameObject, "Charge");
+        Host.Frame();
+        curling.ActionOn();
+        curling.ActionOff();
         Host.Frame();
         Enter(button, Col(hero));
         Host.Run(2f);
@@ -498,8 +527,13 @@ public class PuzzleTests : PlayerTest
         Assert.True(road.transform.Find("Killer").gameObject.activeSelf);
         Assert.InRange(road.transform.Cast<Transform>().Count(t => t.gameObject.activeSelf), 2, 6);
         LoseAndRetry(boy, 6);
+        Assert.Equal(1, road.transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
         for (int i = 0; i < 60; i++)
+        {
             PassLanes();
+            if (i < 40)
+                Assert.All(GameObject.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.name == "EnemyLine"), lane => Assert.InRange(lane.Cast<Transform>().Count(t => t.gameObject.activeSelf), 1, 11));
+        }
         Assert.Equal(PuzzleGameboy.GamePlay.Gamming, boy.Console.GamePlayMode);
         for (int i = 0; i < 24; i++)
             PassLanes();
@@ -513,27 +547,37 @@ public class PuzzleTests : PlayerTest
     public void Job75_GameboyStage3IsLostRetriedAndClearedByBeatingTheBoss()
     {
         GameBoy boy = GameBoyConsole(2);
-        LoseAndRetry(boy, 2);
-        Assert.True(boy.Console.GameoModePanel[1].activeSelf);
-        for (int kills = 0; kills < 30;)
+        GameBoyEnemy boss = null;
+        for (int round = 0; round < 2; round++)
         {
-            Host.Run(0.5f);
-            foreach (GameBoyEnemy enemy in Object.FindObjectsOfType<GameBoyEnemy>())
+            for (int kills = 0; kills < 30;)
             {
-                Assert.False(enemy.Boss);
-                Enter(enemy, Col(Player()));
-                kills++;
+                Host.Run(0.5f);
+                foreach (GameBoyEnemy enemy in Object.FindObjectsOfType<GameBoyEnemy>())
+                {
+                    Assert.False(enemy.Boss);
+                    Enter(enemy, Col(Player()));
+                    kills++;
+                }
             }
+            Host.Run(0.5f);
+            boss = Object.FindObjectOfType<GameBoyEnemy>();
+            Assert.True(boss.Boss);
+            if (round == 0)
+                LoseAndRetry(boy, 2);
         }
-        Host.Run(0.5f);
-        GameBoyEnemy boss = Object.FindObjectOfType<GameBoyEnemy>();
-        Assert.True(boss.Boss);
+        Assert.True(boy.Console.GameoModePanel[1].activeSelf);
         for (int hit = 0; hit < 10; hit++)
             Enter(boss, Col(Player()));
         Assert.False(boss.gameObject.activeSelf);
         Host.Frame();
         Assert.True(boy.Console.GameoModePanel[3].activeSelf);
         Cleared(boy, 2);
+        boy.Console.GameoModeOn(0);
+        Enter(boy.Console, Col(boy.Hero));
+        Host.Frame();
+        PressAction();
+        Assert.Equal("Car(Clone)", Player().name);
     }
 
     [Fact]
@@ -924,6 +968,7 @@ public class PuzzleTests : PlayerTest
         Assert.False(hero.FlipOnDirectionChange);
         Assert.True(hero.transform.position.x < -1.5f);
         Exit(ramp, Col(hero));
+        Assert.True(hero.FlipOnDirectionChange);
         Assert.Equal(Mathf.Sqrt(2f * 0.5f * 30f), Speed(hero).y, 1);
         Host.Frame();
         Assert.Equal(-1.4f, Speed(hero).x, 1);
@@ -1019,11 +1064,13 @@ public class PuzzleTests : PlayerTest
         Host.Frame();
         Assert.Equal(new[] { "Bomb2" }, puzzle._Animator.triggers);
         Assert.Equal(20f, camera.transform.position.x);
+        puzzle.Bomb.transform.position = new Vector3(24, 3, 0);
         Host.Run(1.5f);
         Assert.True(camera.CameraMoveOtherPos);
         Host.Run(0.6f);
         Assert.False(camera.CameraMoveOtherPos);
         Assert.False(puzzle._Animator.enabled);
+        Assert.Equal(new Vector3(20, 0, 0), puzzle.Bomb.transform.position);
         puzzle.DoorOpens("1", true);
         puzzle.DoorOpens("2", true);
         puzzle.ActionOn(true);
@@ -1073,7 +1120,7 @@ public class PuzzleTests : PlayerTest
         foreach (CTriggerButton b in open.Concat(close).Concat(new[] { reset }))
             b.ButtonDownYPos = 0.2f;
         Host.Frame();
-        foreach (CTriggerButton b in open.Concat(new[] { close[1] }))
+        foreach (CTriggerButton b in open.Concat(new[] { close[5] }))
             Enter(b, Col(hero));
         Host.Run(0.5f);
         Assert.False(Opened(wheel._MovingPlatform));

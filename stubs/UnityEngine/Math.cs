@@ -180,6 +180,11 @@ namespace UnityEngine
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = (target - current) % 360f;
+            return delta > 180f ? delta - 360f : delta <= -180f ? delta + 360f : delta;
+        }
     }
 
     public struct Color

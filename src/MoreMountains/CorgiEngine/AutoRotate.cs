@@ -83,12 +83,12 @@ namespace MoreMountains.CorgiEngine
 				if(MirrorRotate)
 				{
 					transform.Rotate(-RotationSpeed * Time.deltaTime, RotationSpace);
-					// Children always turn by -RotationSpeed, whatever MirrorRotate is.
+					// Children always turn against the parent, so they stay level.
 					if (ChildPlatforms != null)
 					{
 						for (i = 0; i < ChildPlatforms.Length; i++)
 						{
-							ChildPlatforms[i].transform.Rotate(-RotationSpeed * Time.deltaTime, RotationSpace);
+							ChildPlatforms[i].transform.Rotate(RotationSpeed * Time.deltaTime, RotationSpace);
 						}
 					}
 				}

@@ -580,8 +580,8 @@ namespace MoreMountains.CorgiEngine
             if (OnlyOne)
                 return;
 
-            // Only some targets get a release signal from a box; the others keep the pressed state
-            // until a player leaves.
+            // Only some targets get a release signal here; when no player is left on the switch,
+            // the player's release signals follow below.
             if (collider.gameObject.tag == "BOX")
             {
                 isBoxDown = false;
@@ -616,7 +616,7 @@ namespace MoreMountains.CorgiEngine
             // the element check.
             Character component = collider.gameObject.GetComponent<Character>();
 
-            if (component == null)
+            if (component == null && (collider.gameObject.tag != "BOX" || isPlayerDown))
                 return;
 
             //player 컴포넌트가 떨어졌을때

@@ -144,6 +144,7 @@ namespace MoreMountains.CorgiEngine
 			Action = false;
 			Follow = false;
 			Bomb = false;
+			SoundOn = true;
 			GetComponent<CircleCollider2D>().enabled = true;
 			_SpriteRenderer.color = new Color(1,1,1,1);
 			_SpriteRenderer.sprite = ActionSprites[0];

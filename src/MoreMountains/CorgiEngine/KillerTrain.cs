@@ -85,14 +85,12 @@ namespace MoreMountains.CorgiEngine
 					}
 				}else{
 					// Without Roof the spawner stops after one batch, and with it the count resets
-					// every RoofTime seconds to start another batch.
+					// every RoofTime seconds, once the last batch is gone, to start another batch.
 					if(Roof == false){
 						return;
 					}
 					RoofTime -= Time.deltaTime;
-					if(RoofTime < 0){
-						// This reset does not touch _Train, so a later batch writes over slots
-						// whose coroutines may still point at them.
+					if(RoofTime < 0 && System.Array.TrueForAll(_Train, t => t == null)){
 						_TrantCount = 0;
 						RoofTime = _RoofTime;
 						for(i=0; i<_TrainRotate.Length; i++){

@@ -143,8 +143,10 @@ namespace MoreMountains.CorgiEngine
             }
             if (Sound != null)
             {
-                // The character's clip is stored so that exit can restore it.
-                characterLadder.SoundClips = characterLadder.AbilityInProgressSfx;
+                // The character's clip is stored so that exit can restore it, unless the ladder it
+                // is still on has already swapped it.
+                if (characterLadder.CurrentLadder == null || characterLadder.CurrentLadder.Sound == null)
+                    characterLadder.SoundClips = characterLadder.AbilityInProgressSfx;
                 characterLadder.AbilityInProgressSfx = Sound;
             }
             //Ladder 충돌 판정을 True
@@ -164,7 +166,8 @@ namespace MoreMountains.CorgiEngine
         protected virtual void OnTriggerExit2D(Collider2D collider)
         {   //CharacterLadder를 가져옴
             characterLadder = collider.GetComponent<CharacterLadder>();
-            if (characterLadder == null)
+            // Leaving a ladder that is no longer the current one changes nothing.
+            if (characterLadder == null || characterLadder.CurrentLadder != this)
             {
                 return;
             }
@@ -176,8 +179,6 @@ namespace MoreMountains.CorgiEngine
 
             //false를 하여 사다리 충돌을 해제함
             characterLadder.LadderColliding = false;
-            // Exit clears the flag and the current ladder without checking which ladder was
-            // current.
             characterLadder.CurrentLadder = null;
         }
 	}

@@ -182,7 +182,7 @@ namespace MoreMountains.CorgiEngine
             {
                 // In y mode only "up" scales with the distance moved. The other directions
                 // Translate the target one unit times Speed per frame, in its own local space.
-                if (TargetPosY < this.transform.localPosition.y)
+                if (TargetPosY < this.transform.position.y)
                 {
                     if (dir == direction.left)
                     {
@@ -202,7 +202,7 @@ namespace MoreMountains.CorgiEngine
                     }
 
                 }
-                else if (TargetPosY > this.transform.localPosition.y)
+                else if (TargetPosY > this.transform.position.y)
                 {
                     if (dir == direction.left)
                     {

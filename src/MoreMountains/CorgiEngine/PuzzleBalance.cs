@@ -106,10 +106,10 @@ namespace MoreMountains.CorgiEngine
                 if (OnTriggerdX < 0)
                 {
                     transform.Rotate(Vector3.back * RotationSpeed * OnTriggerdX * Time.deltaTime);
-                    // Only a narrow 28..30 window is clamped, so an overshoot larger than two
-                    // degrees in one frame leaves the band and stops further rotation.
+                    // As for boxes, the < 100 guard tells an overshoot past 28 apart from angles
+                    // near 360.
                     if (transform.rotation.eulerAngles.z >= 28)
-                        if (transform.rotation.eulerAngles.z < 30)
+                        if (transform.rotation.eulerAngles.z < 100)
                         {
                             transform.rotation = Quaternion.Euler(0, 0, 27.99f);
                         }
@@ -119,7 +119,7 @@ namespace MoreMountains.CorgiEngine
                 {
                     transform.Rotate(Vector3.forward * RotationSpeed * -OnTriggerdX * Time.deltaTime);
                     if (transform.rotation.eulerAngles.z <= 332)
-                        if (transform.rotation.eulerAngles.z > 330)
+                        if (transform.rotation.eulerAngles.z > 260)
                         {
                             transform.rotation = Quaternion.Euler(0, 0, 332.01f);
                         }

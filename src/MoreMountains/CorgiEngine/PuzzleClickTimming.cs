@@ -89,6 +89,7 @@ namespace MoreMountains.CorgiEngine
                             break;
                         }
                     }
+                    Chack = false;
                     BallOn = false;
 
                     GetComponent<SoundClip>()._AudioClip = _AudioClip[1];
@@ -115,6 +116,7 @@ namespace MoreMountains.CorgiEngine
                             BallWait = true; return;
                         }
                     }
+                    Chack = false;
                 }
             }
 

@@ -34,17 +34,17 @@ namespace MoreMountains.CorgiEngine
                 }
                 return;
             }
-            // CheckAnswer must stay digits only and short enough for int.Parse; a leading 0 is
-            // dropped when parsing.
+            // CheckAnswer must stay digits only; a leading 0 is dropped when parsing, and a code
+            // too long for an int matches neither answer.
             CheckAnswer += temp;
 
-            if(int.Parse(CheckAnswer) == Answer)
+            if(int.TryParse(CheckAnswer, out int _Answer) && _Answer == Answer)
             {
                 ClearDoor.SetMovementAuthorization(true);
                 ClearDoorMoved.ScriptActives(true);
             }
 
-            if (int.Parse(CheckAnswer) == SecretAnswer)
+            if (int.TryParse(CheckAnswer, out _Answer) && _Answer == SecretAnswer)
             {
                 SecretRoad.SetMovementAuthorization(true);
                 SecretDoorMoved.ScriptActives(true);

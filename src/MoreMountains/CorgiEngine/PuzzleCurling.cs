@@ -60,7 +60,8 @@ namespace MoreMountains.CorgiEngine
             if (_CurlingPuck.Moving) return;
             if (Action)
             {
-                Gamming = true;
+                // A release with no charge yet launches nothing.
+                Gamming = Power > 0;
                 Action = false;
             }
         }

@@ -366,7 +366,7 @@ namespace MoreMountains.CorgiEngine {
                             else {
                                 if (!_Stage2RoadLine[i].activeSelf) {
                                     RoadScail[i] = 0f;
-                                    Transform[] _Temp = _Stage2RoadLine[i].GetComponentsInChildren<Transform>();
+                                    Transform[] _Temp = _Stage2RoadLine[i].GetComponentsInChildren<Transform>(true);
                                     foreach (Transform a in _Temp) {
                                         if (a.gameObject.name != "Killer") {
                                             a.gameObject.SetActive(false);
@@ -435,7 +435,7 @@ namespace MoreMountains.CorgiEngine {
                     if (_Stage2RoadLine[i] != null) {
                         _Stage2RoadLine[i].SetActive(false);
                         _Stage2RoadLine[i].transform.localScale = new Vector2(0, 0);
-                        Transform[] _Temp = _Stage2RoadLine[i].GetComponentsInChildren<Transform>();
+                        Transform[] _Temp = _Stage2RoadLine[i].GetComponentsInChildren<Transform>(true);
                         foreach (Transform a in _Temp) {
                             if (a.gameObject.name != "Killer") {
                                 a.gameObject.SetActive(false);
@@ -538,10 +538,14 @@ namespace MoreMountains.CorgiEngine {
                     }
                 }
                 else {
-                    // BossInstance keeps the boss from being instantiated more than once.
+                    // BossInstance keeps the boss from being instantiated more than once; the boss
+                    // hidden by a game over comes back instead.
                     if (!BossInstance) {
                         _Bos = Instantiate(Bos, BosPos.position, Quaternion.identity);
                         BossInstance = true;
+                    }
+                    else if (!_Bos.activeSelf) {
+                        _Bos.SetActive(true);
                     }
                 }
             }
@@ -577,6 +581,7 @@ namespace MoreMountains.CorgiEngine {
                 GetComponent<SoundClip>()._AudioClip = _AudioClip[1];
                 GetComponent<SoundClip>().GameBoySoundOn();
                 _Player.SetActive(false);        // inActive 하지 않으면 움직임..
+                _Player = null;
                 GameClear[2] = true;
                 PanelOnOff(3);
                 GameStart = false;

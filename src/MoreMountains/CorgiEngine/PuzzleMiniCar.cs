@@ -156,6 +156,8 @@ namespace MoreMountains.CorgiEngine
             Car.transform.position = OriginPos;
 
             Player = null;
+
+            Speed = 0;
         }
     }
 }

@@ -47,7 +47,8 @@ namespace MoreMountains.CorgiEngine
             _LineRenderer.SetPosition(1, hit.point);
 
             // Each pass reflects off Target[i], but LineInt only lets the loop go as far as the
-            // mirrors reached so far.
+            // mirrors reached so far in this frame.
+            LineInt = 0;
             for(i=0; i< Target.Length; i++)
             {
                 if (LineInt < i)

@@ -199,8 +199,7 @@ namespace MoreMountains.CorgiEngine
 
         void ResulIMGChange(float time, int temp)
         {
-            // The checks run in sequence, so later branches override earlier ones and the result
-            // blinks on and off every 0.2 s.
+            // One chain of checks, so the result blinks on and off every 0.2 s.
             if (time > 1.8f)
             {
                 Result[temp].SetActive(true);
@@ -209,8 +208,7 @@ namespace MoreMountains.CorgiEngine
             {
                 Result[temp].SetActive(false);
             }
-
-            if (time > 1.4f)
+            else if (time > 1.4f)
             {
                 Result[temp].SetActive(true);
             }
@@ -218,8 +216,7 @@ namespace MoreMountains.CorgiEngine
             {
                 Result[temp].SetActive(false);
             }
-
-            if (time > 1f)
+            else if (time > 1f)
             {
                 Result[temp].SetActive(true);
             }
@@ -227,8 +224,7 @@ namespace MoreMountains.CorgiEngine
             {
                 Result[temp].SetActive(false);
             }
-
-            if (time > 0.6f)
+            else if (time > 0.6f)
             {
                 Result[temp].SetActive(true);
             }
@@ -236,15 +232,13 @@ namespace MoreMountains.CorgiEngine
             {
                 Result[temp].SetActive(false);
             }
-
-            if (time > 0.2f)
+            else if (time > 0.2f)
             {
                 Result[temp].SetActive(true);
             }
             else
             {
-                // Always hides Result[0], not Result[temp].
-                Result[0].SetActive(false);
+                Result[temp].SetActive(false);
             }
         }
 

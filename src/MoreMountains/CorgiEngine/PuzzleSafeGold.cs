@@ -71,8 +71,9 @@ public class PuzzleSafeGold : MonoBehaviour {
                 int sTime = int.Parse(DateTime.Now.ToString("ss")) * 6;
                 float sAngle = Mathf.Abs(WheelObject[2].transform.eulerAngles.z - 360);
 
-                // Bounds are exclusive, so each wheel must be within strictly less than 5 degrees.
-                if (hTime - 5 < hAngle && hTime + 5 > hAngle)
+                // Bounds are exclusive, so each wheel must be within strictly less than 5 degrees,
+                // either way round the dial.
+                if (Mathf.Abs(Mathf.DeltaAngle(hTime, hAngle)) < 5)
                 {
                     answerNumber[0] = true;
                 }
@@ -81,7 +82,7 @@ public class PuzzleSafeGold : MonoBehaviour {
                     answerNumber[0] = false;
                 }
 
-                if (mTime - 5 < mAngle && mTime + 5 > mAngle)
+                if (Mathf.Abs(Mathf.DeltaAngle(mTime, mAngle)) < 5)
                 {
                     answerNumber[1] = true;
                 }
@@ -90,7 +91,7 @@ public class PuzzleSafeGold : MonoBehaviour {
                     answerNumber[1] = false;
                 }
 
-                if (sTime - 5 < sAngle && sTime + 5 > sAngle)
+                if (Mathf.Abs(Mathf.DeltaAngle(sTime, sAngle)) < 5)
                 {
                     answerNumber[2] = true;
                 }

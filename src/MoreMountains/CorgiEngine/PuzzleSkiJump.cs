@@ -74,6 +74,7 @@ public class PuzzleSkiJump : MonoBehaviour {
             }
             PlayerOn = false;
             JumpOn = true;
+            _Character.FlipOnDirectionChange = true;
             
 
             // Launch height grows with speed: v = sqrt(Speed * 0.5 * |gravity|). With Speed 2 and

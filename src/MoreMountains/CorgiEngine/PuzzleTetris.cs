@@ -50,6 +50,7 @@ public class PuzzleTetris : MonoBehaviour {
         }
 
         Gamming = false;
+        WaterFull = false;
         Count = 0;
 
         // Every object tagged TetrisBlock in the scene is destroyed, not only ones from this

@@ -12,7 +12,7 @@ public class PuzzleWaterBomb : MonoBehaviour {
     public GameObject Bomb;
     public bool[] DoorClosed = new bool[3];
     public Animator _Animator;
-    private Transform BiganPos;
+    private Vector3 BiganPos;
     private bool action;
     private bool CanAction;
     private CameraController _CameraController;
@@ -21,8 +21,8 @@ public class PuzzleWaterBomb : MonoBehaviour {
     private int i;
 	// Use this for initialization
 	void Start () {
-        // The Transform is stored, not a copy of its position, so it follows the bomb.
-        BiganPos = Bomb.transform;
+        // The bomb's starting position, which it is put back to after each sequence.
+        BiganPos = Bomb.transform.position;
         // Needs an object named "Main Camera" with a CameraController in the scene.
         _CameraController = GameObject.Find("Main Camera").GetComponent<CameraController>();
         for (i = 0; i < DoorClosed.Length; i++)
@@ -87,7 +87,7 @@ public class PuzzleWaterBomb : MonoBehaviour {
                     _CameraController.ReturnPlayer = false;
                     CanAction = false;
                     _Animator.enabled = false;
-                    Bomb.transform.position = BiganPos.position;
+                    Bomb.transform.position = BiganPos;
                 }
             }
         }

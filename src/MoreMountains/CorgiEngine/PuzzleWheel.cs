@@ -53,9 +53,7 @@ namespace MoreMountains.CorgiEngine
                     CloseButton[i].GetComponent<CTriggerButton>().Initialization();
                 }
             }
-            // Only the first Open.Length close flags are checked, so with 4 open and 6 close,
-            // Close[4] and Close[5] never block.
-            for (int i = 0; i < Open.Length; i++)
+            for (int i = 0; i < Close.Length; i++)
             {
                 if (Close[i] == true)
                 {

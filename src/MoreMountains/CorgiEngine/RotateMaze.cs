@@ -42,6 +42,7 @@ namespace MoreMountains.CorgiEngine
             {
                 Ball = collision.gameObject;
                 Ontrigger = true;
+                ballAlpha = 1.0f;
                 // Both targets are optional.
                 if(_PuzzleRotateMaze != null)
                 _PuzzleRotateMaze.ClearPuzzleActive();

@@ -33,9 +33,9 @@ namespace MoreMountains.CorgiEngine
             PosY = this.transform.localPosition.y;
 
             TargetScaleY = Target.transform.localScale.y;
-            // This overwrites the PosY taken from this transform, so both flip phases place this
-            // object relative to Target's local Y.
-            PosY = Target.transform.localPosition.y;
+            // Both flip phases place this object relative to Target's local Y; Initialization
+            // puts it back at its own PosY.
+            TargetPosY = Target.transform.localPosition.y;
 
             // Target starts flat and invisible in height.
             Target.transform.localScale = new Vector2(Target.transform.localScale.x, 0);
@@ -62,7 +62,7 @@ namespace MoreMountains.CorgiEngine
                     // while Target's grows 0 to full at double rate.
                     transform.localScale = new Vector2(transform.localScale.x, ScaleY * RotateTime * 2);
                     Target.transform.localScale = new Vector2(Target.transform.localScale.x, TargetScaleY * TargetRotateTime);
-                    transform.localPosition = new Vector2(transform.localPosition.x, PosY - _SpriteRenderer.bounds.extents.y * 2);
+                    transform.localPosition = new Vector2(transform.localPosition.x, TargetPosY - _SpriteRenderer.bounds.extents.y * 2);
 
                     if (RotateTime < 0)
                     {
@@ -88,7 +88,7 @@ namespace MoreMountains.CorgiEngine
 
                     transform.localScale = new Vector2(transform.localScale.x, ScaleY * RotateUpTime);
                     Target.transform.localScale = new Vector2(Target.transform.localScale.x, Target.transform.localScale.y - TargetScaleY * Time.deltaTime);
-                    transform.localPosition = new Vector2(transform.localPosition.x, PosY - _SpriteRenderer.bounds.extents.y * 2);
+                    transform.localPosition = new Vector2(transform.localPosition.x, TargetPosY - _SpriteRenderer.bounds.extents.y * 2);
                     if (RotateUpTime > 1)
                     {
                         Initialization();

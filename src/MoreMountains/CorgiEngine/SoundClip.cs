@@ -37,7 +37,7 @@ namespace MoreMountains.CorgiEngine
         {
             // Pause and muted music are checked before anything else, so a paused or muted source
             // is held at volume 0 each frame rather than stopped.
-            if(_CGame.mode == CGame.GameMode.Pause)
+            if(_CGame != null && _CGame.mode == CGame.GameMode.Pause)
             {
                 if(_AudioSource != null)
                 {
@@ -74,8 +74,9 @@ namespace MoreMountains.CorgiEngine
                 _AudioSource.transform.position = this.transform.position;
             }
 
-            // When UnDist is set the volume is always full and the player's position is not read.
-            if (UnDist)
+            // When UnDist is set, or no player exists, the volume is always full and the player's
+            // position is not read.
+            if (UnDist || Player == null)
             {
                 _AudioSource.volume = 1.0f;
                 return;
@@ -125,7 +126,7 @@ namespace MoreMountains.CorgiEngine
                     _AudioSource.PlayOneShot(_AudioClip);
                 }
 
-                if (UnDist)
+                if (UnDist || Player == null)
                 {
                     return;
                 }
