@@ -1,8 +1,6 @@
 using UnityEngine;
 using Facebook.Unity;
 using System;
-#pragma warning disable 618, 649
-#pragma warning restore 618, 649
 namespace MoreMountains.CorgiEngine
 {
     /// <summary>

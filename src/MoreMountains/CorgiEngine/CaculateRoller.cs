@@ -1,7 +1,5 @@
 using UnityEngine;
 using Facebook.Unity;
-#pragma warning disable 618, 649
-#pragma warning restore 618, 649
 namespace MoreMountains.CorgiEngine
 {
     /// <summary>

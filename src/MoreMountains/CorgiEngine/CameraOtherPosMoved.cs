@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Facebook.Unity;
-#pragma warning disable 618, 649
-#pragma warning restore 618, 649
 namespace MoreMountains.CorgiEngine
 {
     /// <summary>
