@@ -78,7 +78,7 @@ namespace MoreMountains.CorgiEngine
 						if(_TrantCount != 0){
 							_1 = 1;
 						}
-						_Train[_TrantCount] = (GameObject)Instantiate(Train[_1], this.transform.position, Quaternion.identity);
+						_Train[_TrantCount] = Instantiate(Train[_1], this.transform.position, Quaternion.identity);
 						StartCoroutine(TrainRotate(_TrantCount));
 						_TrantCount ++;
 						NextTrainInstance = 2.0f;

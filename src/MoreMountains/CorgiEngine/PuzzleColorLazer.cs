@@ -162,8 +162,7 @@ namespace MoreMountains.CorgiEngine
 
         LayerMask IsPlatpomeMask()
         {
-            int Result = 135661824;
-            return Result;
+            return 135661824;
         }
 
         public void ButtonColorOn(int name, bool state)

@@ -34,7 +34,7 @@ namespace MoreMountains.CorgiEngine
             Vector2 start = new Vector2(transform.position.x, transform.position.y + 0.5f);
 
             // The beam starts 0.5 above the emitter and fires straight up at up to 10 units.
-            RaycastHit2D hit = Physics2D.Raycast(start, Vector2.up, 10.0f, (int)IsPlatpomeMask());
+            RaycastHit2D hit = Physics2D.Raycast(start, Vector2.up, 10.0f, IsPlatpomeMask());
 
             Debug.DrawLine(start, hit.point, Color.white, 0.5f);
 
@@ -72,7 +72,7 @@ namespace MoreMountains.CorgiEngine
                     return;
                 }    
 
-                RaycastHit2D next = Physics2D.Raycast(direction.point, newDir, 10.0f, (int)IsPlatpomeMask());
+                RaycastHit2D next = Physics2D.Raycast(direction.point, newDir, 10.0f, IsPlatpomeMask());
 
                 Debug.DrawLine(_LineRenderer.GetPosition(i+1), next.point, Color.white);
 

@@ -190,7 +190,7 @@ namespace MoreMountains.CorgiEngine
             {
                 GetWinResult -= 1;
 
-                GameObject _coin = Instantiate(Coin, CoinPos.transform.position, Quaternion.identity) as GameObject;
+                Instantiate(Coin, CoinPos.transform.position, Quaternion.identity);
 
                 GetComponent<SoundClip>()._AudioClip = _AudioClip[3];
                 GetComponent<SoundClip>().SetSoundOn();

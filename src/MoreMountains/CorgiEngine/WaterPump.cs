@@ -146,7 +146,7 @@ namespace MoreMountains.CorgiEngine
         {
             // Random horizontal jitter of ±0.03 around the pump.
             float Randomx = Random.Range(-0.03f, 0.03f);
-            GameObject _Water = Instantiate(Waters, new Vector2(transform.position.x + Randomx, transform.position.y), Quaternion.identity ) as GameObject;
+            GameObject _Water = Instantiate(Waters, new Vector2(transform.position.x + Randomx, transform.position.y), Quaternion.identity );
             yield return new WaitForSeconds(2f);
             Destroy(_Water);
         }
