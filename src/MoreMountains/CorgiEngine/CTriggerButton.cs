@@ -74,7 +74,7 @@ namespace MoreMountains.CorgiEngine
 		/// </summary>
 		public virtual void Initialization()
 		{
-			base.transform.position = this.Uppos;
+			transform.position = this.Uppos;
 
             OnlyOneMoved = false;
             ButtonDownOn = false;
@@ -103,7 +103,7 @@ namespace MoreMountains.CorgiEngine
 
 		protected virtual void Start()
 		{
-			var Butoncollider2D = base.GetComponent<BoxCollider2D>();
+			var Butoncollider2D = GetComponent<BoxCollider2D>();
 			if(Butoncollider2D != null && Triggerd)
 			{
 				Butoncollider2D.isTrigger = true;
@@ -111,17 +111,17 @@ namespace MoreMountains.CorgiEngine
 
 			// The rest position is taken at Start, so the switch must sit at its up position when
 			// the scene loads.
-			this.Uppos = base.transform.position;
+			this.Uppos = transform.position;
 
 			if(this.Directions == Direction.Up)
 			{
 				// An Up switch sinks by ButtonDownYPos; a Down switch has its pressed position
 				// above the rest position.
-				this.DownPos = new Vector3(base.transform.position.x, base.transform.position.y - this.ButtonDownYPos , base.transform.position.z);
+				this.DownPos = new Vector3(transform.position.x, transform.position.y - this.ButtonDownYPos , transform.position.z);
 			}
 			else
 			{
-				this.DownPos = new Vector3(base.transform.position.x, base.transform.position.y  +  this.ButtonDownYPos, base.transform.position.z);
+				this.DownPos = new Vector3(transform.position.x, transform.position.y  +  this.ButtonDownYPos, transform.position.z);
 			}
             this.isBoxDown = false;
             this.isPlayerDown = false;
@@ -204,23 +204,23 @@ namespace MoreMountains.CorgiEngine
 
                         if (this.Directions == Direction.Up)
                         {
-                            base.transform.Translate(Vector2.down * y);
+                            transform.Translate(Vector2.down * y);
 
-                            if (base.transform.position.y < this.DownPos.y)
+                            if (transform.position.y < this.DownPos.y)
                             {
                                 this.ButtonDownOn = false;
-                                base.transform.position = this.DownPos;
+                                transform.position = this.DownPos;
                             }
                         }
                         else
                         {
                             // Both directions translate down, so a Down switch only stops when it
                             // passes DownPos above it.
-                            base.transform.Translate(Vector2.down * y);
-                            if (base.transform.position.y > this.DownPos.y)
+                            transform.Translate(Vector2.down * y);
+                            if (transform.position.y > this.DownPos.y)
                             {
                                 this.ButtonDownOn = false;
-                                base.transform.position = this.DownPos;
+                                transform.position = this.DownPos;
                             }
                         }
                         // A zero ButtonDownTime stops the press after a single frame of movement.
@@ -262,20 +262,20 @@ namespace MoreMountains.CorgiEngine
 
                         if (this.Directions == Direction.Up)
                         {
-                            base.transform.Translate(Vector2.up * y);
+                            transform.Translate(Vector2.up * y);
 
-                            if (base.transform.position.y > this.Uppos.y)
+                            if (transform.position.y > this.Uppos.y)
                             {
-                                base.transform.position = this.Uppos;
+                                transform.position = this.Uppos;
                                 this.ButtonUpOn = false;
                             }
                         }
                         else
                         {
-                            base.transform.Translate(Vector2.up * y);
-                            if (base.transform.position.y < this.Uppos.y)
+                            transform.Translate(Vector2.up * y);
+                            if (transform.position.y < this.Uppos.y)
                             {
-                                base.transform.position = this.Uppos;
+                                transform.position = this.Uppos;
                                 this.ButtonUpOn = false;
                             }
                         }
@@ -361,14 +361,14 @@ namespace MoreMountains.CorgiEngine
 			if(this.OnlyOne && this.OnlyOneMoved)
 				return;
 
-			Character component = collider.gameObject.GetComponent <Character>();
+			Character character = collider.gameObject.GetComponent <Character>();
 
-			if (component == null)	
+			if (character == null)	
 				return;
 			
 			// The character's elemental state machine is read only for the Water and Fire checks
 			// that follow.
-			this._ElementalStates = component.ElemantalState;
+			this._ElementalStates = character.ElemantalState;
 
             if(Elementals == Elemental.Water)
             {
@@ -410,8 +410,8 @@ namespace MoreMountains.CorgiEngine
                     }
                     else
                     {
-                        string s1 = this.gameObject.name.Substring(0, 1);
-                        if (TargetObj.GetComponent<PuzzleButton>().ButtonOn[int.Parse(s1)] == false)
+                        string buttonIndex = this.gameObject.name.Substring(0, 1);
+                        if (TargetObj.GetComponent<PuzzleButton>().ButtonOn[int.Parse(buttonIndex)] == false)
                         {
                             TargetObj.GetComponent<PuzzleButton>().ButtonActive(this.gameObject.name);
                         }
@@ -614,9 +614,9 @@ namespace MoreMountains.CorgiEngine
 
             // Any Character leaving clears the player flag, even one that was rejected on entry by
             // the element check.
-            Character component = collider.gameObject.GetComponent<Character>();
+            Character character = collider.gameObject.GetComponent<Character>();
 
-            if (component == null && (collider.gameObject.tag != "BOX" || isPlayerDown))
+            if (character == null && (collider.gameObject.tag != "BOX" || isPlayerDown))
                 return;
 
             //player 컴포넌트가 떨어졌을때
