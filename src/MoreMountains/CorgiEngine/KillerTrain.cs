@@ -72,13 +72,13 @@ namespace MoreMountains.CorgiEngine
 				if(TrantCount != _TrantCount){
 					NextTrainInstance -= Time.deltaTime;
 					if(NextTrainInstance < 0){
-						int _1 = 0;
+						int prefabIndex = 0;
 						// Only the first train uses prefab 0, and every later one uses prefab 1,
 						// so Train needs at least two entries.
 						if(_TrantCount != 0){
-							_1 = 1;
+							prefabIndex = 1;
 						}
-						_Train[_TrantCount] = Instantiate(Train[_1], this.transform.position, Quaternion.identity);
+						_Train[_TrantCount] = Instantiate(Train[prefabIndex], this.transform.position, Quaternion.identity);
 						StartCoroutine(TrainRotate(_TrantCount));
 						_TrantCount ++;
 						NextTrainInstance = 2.0f;

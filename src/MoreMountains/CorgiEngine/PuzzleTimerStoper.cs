@@ -63,21 +63,21 @@ public class PuzzleTimerStoper : MonoBehaviour {
                 {
                     Check = Check.Substring(0, 4);
                 }
-                int oo = int.Parse(Check.Substring(0, 1));
-                int ll;
+                int seconds = int.Parse(Check.Substring(0, 1));
+                int tenths;
                 // Short strings like "3" or "3.5" fill missing digits with 0.
                 if (Check.Length < 3)
-                    ll = 0;
+                    tenths = 0;
                 else
-                ll = int.Parse(Check.Substring(2, 1));
-                int mm;
+                tenths = int.Parse(Check.Substring(2, 1));
+                int hundredths;
                 if (Check.Length < 4)
-                    mm = 0;
+                    hundredths = 0;
                 else
-                mm = int.Parse(Check.Substring(3, 1));
-                _SpriteRenderer[0].sprite = _Sprite[oo];
-                _SpriteRenderer[1].sprite = _Sprite[ll];
-                _SpriteRenderer[2].sprite = _Sprite[mm];
+                hundredths = int.Parse(Check.Substring(3, 1));
+                _SpriteRenderer[0].sprite = _Sprite[seconds];
+                _SpriteRenderer[1].sprite = _Sprite[tenths];
+                _SpriteRenderer[2].sprite = _Sprite[hundredths];
                 CheckTime = false;
             }
             // Time resets every frame while stopped, so each start counts from zero.

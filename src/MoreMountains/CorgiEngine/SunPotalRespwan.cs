@@ -74,8 +74,8 @@ namespace MoreMountains.CorgiEngine
 						_Potal = Instantiate(Potal, new Vector3(transform.position.x, transform.position.y + 10.1f, 0), Quaternion.identity);
 						_Potal.transform.parent = transform;
 						// Goal must not be empty, or the index below fails.
-						int num = Random.Range(0, Goal.Length);
-						_Potal.GetComponent<Teleporter>().Destination = Goal[num];
+						int goalIndex = Random.Range(0, Goal.Length);
+						_Potal.GetComponent<Teleporter>().Destination = Goal[goalIndex];
 						// The int overload of Random.Range excludes MaxAngle.
 						int angle = Random.Range(MinAngle, MaxAngle);
 						transform.eulerAngles = new Vector3(0, 0, angle);
